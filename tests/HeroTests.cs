@@ -1,52 +1,40 @@
 using UnityEngine;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 public class HeroTests {
     [Fact]
-    public void Hero_walks_turns_fires_and_respawns() {
-        Engine.scenes.Add(() => {
-            var go = new GameObject("Hero");
-            var hero = go.AddComponent<HeroController>();
-            hero.myTransform = go.transform;
-            hero.myCollider = go.AddComponent<Collider>();
-            hero.myRigidBody = go.AddComponent<Rigidbody>();
-            hero.myRenderer = go.AddComponent<Renderer>();
-            hero.targetCircle = new GameObject("Circle").transform;
-            var weapon = go.AddComponent<FreezWeapon>();
-            weapon.pEmmiter = go.AddComponent<ParticleSystem>();
-            hero.weapon = weapon;
-            hero.walkSpeed = 4f;
-        });
-        UnityEngine.SceneManagement.SceneManager.LoadScene(Engine.scenes.Count - 1);
-        Engine.Step(0.02f);
-        var h = Object.FindObjectOfType<HeroController>();
-        Engine.axes["Horizontal"] = 1f;
-        for (int i = 0; i < 50; i++) Engine.Step(0.02f);
+    public void A_hero_walks_turns_fires_with_reload_points_its_circle_and_respawns() {
+        Game.Open(4);
+        var logic = LogicBase.instance;
+        var hero = logic.hero1;
+        var emitter = ((FreezWeapon)hero.weapon).pEmmiter;
+
+        Engine.axes["Horizontal1"] = 1f;
+        Assets.Run(1f);
         Engine.axes.Clear();
-        Assert.InRange(h.myTransform.position.x, 3.9f, 4f);
-        var fwd = h.myTransform.rotation * new Vector3(0, 0, 1);
-        Assert.Equal(1f, fwd.x, 3);
+        Assert.InRange(hero.myTransform.position.x - logic.spawnHeroPoint1.position.x, 3.9f, 4f);
+        Assert.Equal(new Vector3(1f, 0f, 0f), hero.myTransform.rotation * new Vector3(0f, 0f, 1f));
+        Assert.False(hero.targetCircle.gameObject.activeSelf);
+
         Engine.buttons.Add("Fire1");
-        for (int i = 0; i < 100; i++) Engine.Step(0.02f);
-        Assert.Equal(1, ((FreezWeapon)h.weapon).pEmmiter.particleCount);
-        for (int i = 0; i < 60; i++) Engine.Step(0.02f);
-        Assert.Equal(2, ((FreezWeapon)h.weapon).pEmmiter.particleCount);
+        Assets.Run(2.9f);
+        Assert.Equal(1, emitter.particleCount);
+        Assets.Run(0.2f);
+        Assert.Equal(2, emitter.particleCount);
         Engine.buttons.Clear();
-        Assert.False(h.targetCircle.gameObject.activeSelf);
-        var target = new GameObject("T").transform;
-        target.position = new Vector3(4, 0, -5);
-        h.SetFollow(target);
-        Engine.Step(0.02f);
-        var c = h.targetCircle.rotation * new Vector3(0, 0, 1);
-        Assert.Equal(1f, c.z, 3);
-        Assert.Equal(h.myTransform.position, h.targetCircle.position);
-        h.Spawn();
-        Assert.False(h.myCollider.enabled);
-        for (int i = 0; i < 190; i++) Engine.Step(0.02f);
-        Assert.False(h.myCollider.enabled);
-        for (int i = 0; i < 20; i++) Engine.Step(0.02f);
-        Assert.True(h.myCollider.enabled);
+
+        hero.SetFollow(logic.despawnTransform1);
+        Engine.Step(Assets.Frame);
+        Assert.Equal(hero.myTransform.position, hero.targetCircle.position);
+        Game.Points(hero.targetCircle, logic.despawnTransform1.position, hero.myTransform.position);
+
+        hero.Spawn();
+        Assert.False(hero.myCollider.enabled);
+        Assets.Run(0.1f);
+        Assert.True(hero.myRenderer.material.GetColor("_Color").a < 1f);
+        Assets.Run(3.8f);
+        Assert.False(hero.myCollider.enabled);
+        Assets.Run(0.2f);
+        Assert.True(hero.myCollider.enabled);
     }
 }

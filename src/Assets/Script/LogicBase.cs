@@ -140,6 +140,7 @@ public class LogicBase : MonoBehaviour {
     }
 
     void OnDisable() {
+        DeInitialize();
         if(_instance == this) {
 	  _instance = null;
 	}
