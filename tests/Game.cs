@@ -6,6 +6,9 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 public static class Game {
+    /// <summary>The way a transform with no rotation faces.</summary>
+    public static readonly Vector3 forward = new Vector3(0f, 0f, 1f);
+
     /// <summary>Loads the scene at once, as a game started there, and runs its first frame.</summary>
     public static void Open(int scene) {
         Assets.Install();
@@ -21,6 +24,6 @@ public static class Game {
     public static void Points(Transform circle, Vector3 from, Vector3 to) {
         Vector3 way = to - from;
         way.y = 0f;
-        Assert.Equal(way.normalized, circle.rotation * new Vector3(0f, 0f, 1f));
+        Assert.Equal(way.normalized, circle.rotation * forward);
     }
 }

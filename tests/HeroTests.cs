@@ -13,7 +13,7 @@ public class HeroTests {
         Assets.Run(1f);
         Engine.axes.Clear();
         Assert.InRange(hero.myTransform.position.x - logic.spawnHeroPoint1.position.x, 3.9f, 4f);
-        Assert.Equal(new Vector3(1f, 0f, 0f), hero.myTransform.rotation * new Vector3(0f, 0f, 1f));
+        Assert.Equal(new Vector3(1f, 0f, 0f), hero.myTransform.rotation * Game.forward);
         Assert.False(hero.targetCircle.gameObject.activeSelf);
 
         Engine.buttons.Add("Fire1");

@@ -7,8 +7,6 @@ using Xunit;
 using Object = UnityEngine.Object;
 
 public class LevelTests {
-    static readonly Vector3 forward = new Vector3(0f, 0f, 1f);
-
     /// <summary>Opens the scene and gives the dialog keys that it sent.</summary>
     static List<string> Dialogs(int scene) {
         var keys = new List<string>();
@@ -21,9 +19,9 @@ public class LevelTests {
 
     /// <summary>How much a transform still faces the way it did, one second on (0 after a quarter turn).</summary>
     static float FacingAfterASecond(Transform t) {
-        Vector3 before = t.rotation * forward;
+        Vector3 before = t.rotation * Game.forward;
         Assets.Run(1f);
-        Vector3 after = t.rotation * forward;
+        Vector3 after = t.rotation * Game.forward;
         return before.x * after.x + before.z * after.z;
     }
 
