@@ -33,8 +33,13 @@ public class StartTests {
         Assert.True(menu.En.isOn);
         Assert.False(menu.Ru.isOn);
 
+        int changes = 0;
+        System.Action changed = () => changes++;
+        PiLang.OnLangChanged += changed;
         menu.Ru.isOn = true;
+        PiLang.OnLangChanged -= changed;
         Assert.Equal(SystemLanguage.Russian, PiLang.GetCurrentLanguage());
+        Assert.Equal(1, changes);
         menu.En.isOn = false;
         menu.En.isOn = true;
         Assert.Equal(SystemLanguage.English, PiLang.GetCurrentLanguage());

@@ -124,6 +124,7 @@ public class PiLang : MonoBehaviour {
 			PlayerPrefs.SetInt(_name, (int)_currentLang);
 
 			_isInitialized = true;
+			if(OnLangChanged != null) OnLangChanged();
 			result = true;
 			break;
 		    }
