@@ -9,7 +9,7 @@ public class FreezWeapon : WeaponType {
 	{
 		if(!canFire)return;
 		if(pEmmiter != null)pEmmiter.Emit(1);
-		Collider[] cols = Physics.OverlapSphere(this.transform.position, range, (int)layerMask);	
+		Collider[] cols = Physics.OverlapSphere(this.transform.position, range, layerMask);	
 		foreach(Collider col in cols){
 			EnemyWalking e = col.gameObject.GetComponent<EnemyWalking>();
 			if(e != null){

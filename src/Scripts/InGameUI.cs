@@ -33,7 +33,7 @@ public class InGameUI : MonoBehaviour {
 	}
 	
 	void WhenRightMove(LogicBase logic){
-		float progress = (float)logic.iteration / (float)logic.rightIndicator.Length;
+		float progress = (float)logic.iteration / logic.rightIndicator.Length;
 		lvlProgress.value = progress;
 	}
 	void WhenHeroDie(HeroController hero){
@@ -55,7 +55,7 @@ public class InGameUI : MonoBehaviour {
 	}
 	IEnumerator CoDialog () {
 		while(dialogQuery.Count > 0){
-			switch(dialogQuery[0].ToCharArray()[0]){
+			switch(dialogQuery[0][0]){
 			case 'W': imgWilliam.enabled = true; imgRomeo.enabled = false; imgJuliet.enabled = false; break;
 			case 'J': imgWilliam.enabled = false; imgRomeo.enabled = false; imgJuliet.enabled = true; break;
 			case 'R': imgWilliam.enabled = false; imgRomeo.enabled = true; imgJuliet.enabled = false; break;

@@ -43,7 +43,7 @@ public class PiLang : MonoBehaviour {
 	    int currLang = PlayerPrefs.GetInt(_name, -1);
 	    if(currLang >= 0) {
 	      // Change language
-	      isDone = SetLanguage((SystemLanguage)(Convert.ToInt32(currLang)));
+	      isDone = SetLanguage((SystemLanguage)currLang);
 	    } else {
 	      // Change language - auto
 	      isDone = SetLanguage(Application.systemLanguage);
