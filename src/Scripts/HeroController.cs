@@ -32,11 +32,11 @@ public class HeroController : MonoBehaviour {
 	IEnumerator CoInvSpawn(){
 		myCollider.enabled = false;
 		float t = 0f;
-		Color ccc;
+		Color color;
 		while(t < invTime){
-			ccc = Color.white;
-			ccc.a = Mathf.Clamp01((t*invTime)%2f);
-			myRenderer.material.SetColor("_Color", ccc);
+			color = Color.white;
+			color.a = Mathf.Clamp01((t*invTime)%2f);
+			myRenderer.material.SetColor("_Color", color);
 			t+= Time.deltaTime;
 			yield return null;
 		}
