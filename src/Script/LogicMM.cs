@@ -20,6 +20,6 @@ public class LogicMM : MonoBehaviour {
   void Update () {
     if(Vector3.Distance(target1.position, hero1.position) < range && Vector3.Distance(target2.position, hero2.position) < range 
        || Vector3.Distance(target1.position, hero2.position) < range && Vector3.Distance(target2.position, hero1.position) < range) 
-      PiScene.Load(2, false);
+      PiScene.Load((int)SceneFader.Scenes.Play, false);
   }
 }
